@@ -23,7 +23,7 @@ namespace Solmetix.Exception
             : base(message, MethodInfo.GetCurrentMethod().DeclaringType)
         { }
 
-        public CompressionException(string message, Exception inner)
+        public CompressionException(string message, System.Exception inner)
             : base(message, inner, MethodInfo.GetCurrentMethod().DeclaringType)
         { }
     }

@@ -19,7 +19,7 @@ namespace Solmetix.Exception
             : base(message, MethodInfo.GetCurrentMethod().DeclaringType)
         { }
 
-        public EncryptionException(string message, Exception inner)
+        public EncryptionException(string message, System.Exception inner)
             : base(message, inner, MethodInfo.GetCurrentMethod().DeclaringType)
         { }
     }

@@ -31,7 +31,7 @@ namespace Solmetix.Exception
         /// </summary>
         /// <param name="message">Exception message</param>
         /// <param name="inner">Inner Exception</param>
-        public RTPException(string message, Exception inner)
+        public RTPException(string message, System.Exception inner)
             : base(message, inner, MethodInfo.GetCurrentMethod().DeclaringType)
         {
         }

@@ -30,7 +30,7 @@ namespace Solmetix.Exception
         /// a type as an argument instead
         /// </summary>
         [Obsolete("This version of SecurityException is deprecated; use a version of SecurityException that will accept a type as an argument instead")]
-        public SecurityException(string message, Exception inner)
+        public SecurityException(string message, System.Exception inner)
             : base(message, inner, MethodInfo.GetCurrentMethod().DeclaringType)
         { }
 
@@ -45,7 +45,7 @@ namespace Solmetix.Exception
         /// <summary>
         /// Same as above, with the inner exception included in the log entry.
         /// </summary>
-        public SecurityException(string message, Exception inner, Type requestingType)
+        public SecurityException(string message, System.Exception inner, Type requestingType)
             : base(message, inner, requestingType)
         { }
     }

@@ -45,7 +45,7 @@ namespace Solmetix.Exception
         /// Logs under SolmetixNetException as the source type, since GetCurrentMethod here names this
         /// constructor's own class.
         /// </summary>
-        public SolmetixNetException(string message, Exception inner)
+        public SolmetixNetException(string message, System.Exception inner)
             : base(message, inner)
         {
             LogSelf(message, inner, MethodInfo.GetCurrentMethod().DeclaringType);
@@ -57,7 +57,7 @@ namespace Solmetix.Exception
             LogSelf(message, type);
         }
 
-        public SolmetixNetException(string message, Exception inner, Type type)
+        public SolmetixNetException(string message, System.Exception inner, Type type)
             : base(message, inner)
         {
             LogSelf(message, inner, type);
@@ -67,7 +67,7 @@ namespace Solmetix.Exception
         /// <summary>
         /// Passes the inner exception to the logger so its details go into the same entry.
         /// </summary>
-        private void LogSelf(object msg, Exception ex, Type type)
+        private void LogSelf(object msg, System.Exception ex, Type type)
         {
             Log.LogError(msg, ex, type);
         }

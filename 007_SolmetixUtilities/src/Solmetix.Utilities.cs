@@ -5,7 +5,6 @@ using System.Runtime.Remoting.Messaging;
 using System.Web;
 using System.Web.SessionState;
 using System.Web.UI.WebControls;
-using Microsoft.Practices.EnterpriseLibrary.Validation;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Data;

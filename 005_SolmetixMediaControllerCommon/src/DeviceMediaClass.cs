@@ -1,0 +1,6 @@
+namespace Solmetix.MediaController.Common
+{
+    public enum DeviceMediaClass
+    {
+    }
+}

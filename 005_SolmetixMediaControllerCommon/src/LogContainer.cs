@@ -1,0 +1,6 @@
+namespace Solmetix.MediaController.Common
+{
+    public class LogContainer
+    {
+    }
+}

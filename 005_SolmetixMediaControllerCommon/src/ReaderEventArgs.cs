@@ -1,0 +1,8 @@
+using System;
+
+namespace Solmetix.MediaController.Common
+{
+    public class ReaderEventArgs : EventArgs
+    {
+    }
+}
