@@ -38,7 +38,7 @@ namespace Solmetix.Tests
 
         private static string[] Names(string[] paths)
         {
-            return paths.Select(p => p.Replace('\\', '/').Substring(p.Replace('\\', '/').LastIndexOf('/') + 1)).OrderBy(n => n).ToArray();
+            return paths.Select(p => Path.GetFileName(p.Replace('\\', '/'))).OrderBy(n => n).ToArray();
         }
 
         [Fact]
