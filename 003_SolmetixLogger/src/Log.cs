@@ -40,10 +40,15 @@ namespace Solmetix.Logger
         private static int maxNumberOfLogFiles;
 
         private static TraceListenerType confLogListenerType;
-        private static TraceListenerCollection listeners = null;
+        private static TraceListener[] listeners = null;
         private static TextWriterTraceListener fileLogTL = null;
         private static EventLogTraceListener eventTL = null;
         private static ConsoleTraceListener consoleTL = null;
+        /// <summary>
+        /// Held from BeginTrace to EndTrace, since both work on the shared fields and the global
+        /// Trace.Listeners.
+        /// </summary>
+        private static readonly object traceLock = new object();
 
         /// <summary>
         /// Set by the first internal failure and never reset, so at most one failure entry per
@@ -288,16 +293,22 @@ namespace Solmetix.Logger
                         logMsg = msg.ToString();
                     }
 
-                    // BeginTrace swaps in the sink and EndTrace restores the earlier listeners; an
-                    // exception between them skips EndTrace, which leaves the global
-                    // Trace.Listeners replaced.
-                    BeginTrace();
-                    string message = FormatMessage("[FATAL]", msg, ex, type);
-                    // The severity string is passed as a format argument, but the message contains
-                    // no {0}, so it does not appear in the output.
-                    Trace.TraceError(message, EventLogEntryType.Error.ToString());
-                    Trace.Flush();
-                    EndTrace();
+                    // BeginTrace swaps in the sink and EndTrace restores the earlier listeners, one
+                    // thread at a time; EndTrace runs even when the write fails.
+                    lock (traceLock)
+                    {
+                        try
+                        {
+                            BeginTrace();
+                            string message = FormatMessage("[FATAL]", msg, ex, type);
+                            Trace.TraceError(message);
+                            Trace.Flush();
+                        }
+                        finally
+                        {
+                            EndTrace();
+                        }
+                    }
                 }
             }
             catch (Exception e)
@@ -305,8 +316,8 @@ namespace Solmetix.Logger
                 WriteOnceToEventLog(e);
             }
 
-            // Not inside the try, so a failure while rolling, such as the file being missing or
-            // locked, propagates to the caller.
+            // A failure while rolling, such as the file being missing or locked, is reported by
+            // FileNeedsRolled and RollFile, not thrown to the caller.
             if (confLogListenerType == TraceListenerType.TextWriter && traceSwitch.TraceError)
             {
                 if (FileNeedsRolled(Log.fQLogFileName, maxLogFileSize))
@@ -333,11 +344,20 @@ namespace Solmetix.Logger
                         logMsg = msg.ToString();
                     }
 
-                    BeginTrace();
-                    string message = FormatMessage("[ERROR]", msg, type);
-                    Trace.TraceError(message, EventLogEntryType.Error.ToString());
-                    Trace.Flush();
-                    EndTrace();
+                    lock (traceLock)
+                    {
+                        try
+                        {
+                            BeginTrace();
+                            string message = FormatMessage("[ERROR]", msg, type);
+                            Trace.TraceError(message);
+                            Trace.Flush();
+                        }
+                        finally
+                        {
+                            EndTrace();
+                        }
+                    }
                 }
             }
             catch (Exception ex)
@@ -372,11 +392,20 @@ namespace Solmetix.Logger
                         logMsg = msg.ToString();
                     }
 
-                    BeginTrace();
-                    string message = FormatMessage("[ERROR]", msg, ex, type);
-                    Trace.TraceError(message, EventLogEntryType.Error.ToString());
-                    Trace.Flush();
-                    EndTrace();
+                    lock (traceLock)
+                    {
+                        try
+                        {
+                            BeginTrace();
+                            string message = FormatMessage("[ERROR]", msg, ex, type);
+                            Trace.TraceError(message);
+                            Trace.Flush();
+                        }
+                        finally
+                        {
+                            EndTrace();
+                        }
+                    }
                 }
             }
             catch (Exception e)
@@ -411,11 +440,20 @@ namespace Solmetix.Logger
                         logMsg = msg.ToString();
                     }
 
-                    BeginTrace();
-                    string message = FormatMessage("[WARN]", msg, type);
-                    Trace.TraceWarning(message, EventLogEntryType.Warning.ToString());
-                    Trace.Flush();
-                    EndTrace();
+                    lock (traceLock)
+                    {
+                        try
+                        {
+                            BeginTrace();
+                            string message = FormatMessage("[WARN]", msg, type);
+                            Trace.TraceWarning(message);
+                            Trace.Flush();
+                        }
+                        finally
+                        {
+                            EndTrace();
+                        }
+                    }
                 }
             }
             catch (Exception ex)
@@ -450,11 +488,20 @@ namespace Solmetix.Logger
                         logMsg = msg.ToString();
                     }
 
-                    BeginTrace();
-                    string message = FormatMessage("[WARN]", msg, ex, type);
-                    Trace.TraceWarning(message, EventLogEntryType.Warning.ToString());
-                    Trace.Flush();
-                    EndTrace();
+                    lock (traceLock)
+                    {
+                        try
+                        {
+                            BeginTrace();
+                            string message = FormatMessage("[WARN]", msg, ex, type);
+                            Trace.TraceWarning(message);
+                            Trace.Flush();
+                        }
+                        finally
+                        {
+                            EndTrace();
+                        }
+                    }
                 }
             }
             catch (Exception e)
@@ -487,12 +534,21 @@ namespace Solmetix.Logger
                         logMsg = msg.ToString();
                     }
 
-                    BeginTrace();
-                    // The type is null here, so the formatted line carries no source type.
-                    string message = FormatMessage("[INFO]", msg, null);
-                    Trace.TraceInformation(message, EventLogEntryType.Information.ToString());
-                    Trace.Flush();
-                    EndTrace();
+                    lock (traceLock)
+                    {
+                        try
+                        {
+                            BeginTrace();
+                            // The type is null here, so the formatted line carries no source type.
+                            string message = FormatMessage("[INFO]", msg, null);
+                            Trace.TraceInformation(message);
+                            Trace.Flush();
+                        }
+                        finally
+                        {
+                            EndTrace();
+                        }
+                    }
                 }
             }
             catch (Exception ex)
@@ -518,7 +574,7 @@ namespace Solmetix.Logger
             // Throws FormatException out of the method when the format does not match arg, because
             // this call is outside the try.
             string msg = string.Format(format, arg);
-            WriteToEventLog(msg, EventLogEntryType.Information);
+            LogInfo(msg);
         }
 
         /// <summary>
@@ -538,11 +594,20 @@ namespace Solmetix.Logger
                         logMsg = msg.ToString();
                     }
 
-                    BeginTrace();
-                    string message = FormatMessage("[INFO]", msg, type);
-                    Trace.TraceInformation(message, EventLogEntryType.Information.ToString());
-                    Trace.Flush();
-                    EndTrace();
+                    lock (traceLock)
+                    {
+                        try
+                        {
+                            BeginTrace();
+                            string message = FormatMessage("[INFO]", msg, type);
+                            Trace.TraceInformation(message);
+                            Trace.Flush();
+                        }
+                        finally
+                        {
+                            EndTrace();
+                        }
+                    }
                 }
             }
             catch (Exception ex)
@@ -577,11 +642,20 @@ namespace Solmetix.Logger
                         logMsg = msg.ToString();
                     }
 
-                    BeginTrace();
-                    string message = FormatMessage("[INFO]", msg, ex, type);
-                    Trace.TraceInformation(message, EventLogEntryType.Information.ToString());
-                    Trace.Flush();
-                    EndTrace();
+                    lock (traceLock)
+                    {
+                        try
+                        {
+                            BeginTrace();
+                            string message = FormatMessage("[INFO]", msg, ex, type);
+                            Trace.TraceInformation(message);
+                            Trace.Flush();
+                        }
+                        finally
+                        {
+                            EndTrace();
+                        }
+                    }
                 }
             }
             catch (Exception e)
@@ -615,13 +689,22 @@ namespace Solmetix.Logger
                         logMsg = msg.ToString();
                     }
 
-                    BeginTrace();
-                    string message = FormatMessage("[DEBUG]", msg, type);
-                    // Debug lines go out through TraceInformation; only the [DEBUG] tag separates
-                    // them from info lines.
-                    Trace.TraceInformation(message, EventLogEntryType.Information.ToString());
-                    Trace.Flush();
-                    EndTrace();
+                    lock (traceLock)
+                    {
+                        try
+                        {
+                            BeginTrace();
+                            string message = FormatMessage("[DEBUG]", msg, type);
+                            // Debug lines go out through TraceInformation; only the [DEBUG] tag
+                            // separates them from info lines.
+                            Trace.TraceInformation(message);
+                            Trace.Flush();
+                        }
+                        finally
+                        {
+                            EndTrace();
+                        }
+                    }
                 }
             }
             catch (Exception ex)
@@ -656,11 +739,20 @@ namespace Solmetix.Logger
                         logMsg = msg.ToString();
                     }
 
-                    BeginTrace();
-                    string message = FormatMessage("[DEBUG]", msg, ex, type);
-                    Trace.TraceInformation(message, EventLogEntryType.Information.ToString());
-                    Trace.Flush();
-                    EndTrace();
+                    lock (traceLock)
+                    {
+                        try
+                        {
+                            BeginTrace();
+                            string message = FormatMessage("[DEBUG]", msg, ex, type);
+                            Trace.TraceInformation(message);
+                            Trace.Flush();
+                        }
+                        finally
+                        {
+                            EndTrace();
+                        }
+                    }
                 }
             }
             catch (Exception e)
@@ -736,9 +828,10 @@ namespace Solmetix.Logger
 
                 // Writing with a source that is not registered may try to register it, which needs
                 // administrative rights; any failure is swallowed.
-                EventLog log = new EventLog(eventLogName, Environment.MachineName, eventSourceName);
-                log.WriteEntry(message, severity);
-                log.Close();
+                using (EventLog log = new EventLog(eventLogName, Environment.MachineName, eventSourceName))
+                {
+                    log.WriteEntry(message, severity);
+                }
             }
             catch
             {
@@ -840,10 +933,9 @@ namespace Solmetix.Logger
 
         private static void BeginTrace()
         {
-            // Keeps a reference to the global collection, not a copy.
-            listeners = Trace.Listeners;
-            // This clears the same collection that listeners points to, so the saved set is
-            // emptied too and EndTrace has nothing to restore.
+            // A copy of the global collection, which EndTrace puts back.
+            listeners = new TraceListener[Trace.Listeners.Count];
+            Trace.Listeners.CopyTo(listeners, 0);
             Trace.Listeners.Clear();
 
             if (confLogListenerType == TraceListenerType.TextWriter)
@@ -864,20 +956,26 @@ namespace Solmetix.Logger
         }
 
         /// <summary>
-        /// The console listener is never removed, so under Console it stays registered.
+        /// Removes the sink that BeginTrace added, and puts back the listeners it found.
         /// </summary>
         private static void EndTrace()
         {
-            if (confLogListenerType == TraceListenerType.TextWriter)
+            // fileLogTL is null when BeginTrace could not open the file.
+            if (confLogListenerType == TraceListenerType.TextWriter && fileLogTL != null)
             {
                 Trace.Listeners.Remove(fileLogTL);
                 // Disposing the listener also closes the StreamWriter and releases the file so
                 // RollFile can rename it.
                 fileLogTL.Dispose();
+                fileLogTL = null;
             }
             else if (confLogListenerType == TraceListenerType.EventLog)
             {
                 Trace.Listeners.Remove(eventTL);
+            }
+            else if (confLogListenerType == TraceListenerType.Console)
+            {
+                Trace.Listeners.Remove(consoleTL);
             }
 
             Trace.Listeners.AddRange(listeners);
@@ -900,11 +998,20 @@ namespace Solmetix.Logger
                         logMsg = msg.ToString();
                     }
 
-                    BeginTrace();
-                    string message = FormatMessage("[FATAL]", msg, type);
-                    Trace.TraceError(message, EventLogEntryType.Error.ToString());
-                    Trace.Flush();
-                    EndTrace();
+                    lock (traceLock)
+                    {
+                        try
+                        {
+                            BeginTrace();
+                            string message = FormatMessage("[FATAL]", msg, type);
+                            Trace.TraceError(message);
+                            Trace.Flush();
+                        }
+                        finally
+                        {
+                            EndTrace();
+                        }
+                    }
                 }
             }
             catch (Exception e)
@@ -935,10 +1042,11 @@ namespace Solmetix.Logger
 
                 try
                 {
-                    EventLog log = new EventLog();
-                    log.Source = System.Diagnostics.Process.GetCurrentProcess().ProcessName;
-                    log.WriteEntry("An error occurred while attempting to create an Solmetix log record: " + ex.Message, EventLogEntryType.Error, (int)EventLogEventId.CouldNotWriteToApplicationLog);
-                    log.Close();
+                    using (EventLog log = new EventLog())
+                    {
+                        log.Source = System.Diagnostics.Process.GetCurrentProcess().ProcessName;
+                        log.WriteEntry("An error occurred while attempting to create an Solmetix log record: " + ex.Message, EventLogEntryType.Error, (int)EventLogEventId.CouldNotWriteToApplicationLog);
+                    }
                 }
                 catch (Exception)
                 {
@@ -956,8 +1064,17 @@ namespace Solmetix.Logger
         /// <returns>flag indicating whether or not the log file exceeds the max file size</returns>
         private static bool FileNeedsRolled(string fQFileName, int maxFileSize)
         {
-            FileInfo info = new FileInfo(fQFileName);
-            return (ConvertBytesToMegaBytes(info.Length) >= maxFileSize);
+            try
+            {
+                FileInfo info = new FileInfo(fQFileName);
+                return (ConvertBytesToMegaBytes(info.Length) >= maxFileSize);
+            }
+            catch (Exception e)
+            {
+                // A log file that could not be created has nothing to roll.
+                WriteOnceToEventLog(e);
+                return false;
+            }
         }
 
         /// <summary>
@@ -1007,7 +1124,16 @@ namespace Solmetix.Logger
                 thisFileName = thisFileName.Substring(0, thisFileName.IndexOf("."));
             }
 
-            currentLogFile.MoveTo(currentLogFile.Directory + @"\" + thisFileName + timeStamp + (currentLogFile.Name.Contains(".") ? currentLogFile.Extension : string.Empty));
+            try
+            {
+                currentLogFile.MoveTo(currentLogFile.Directory + @"\" + thisFileName + timeStamp + (currentLogFile.Name.Contains(".") ? currentLogFile.Extension : string.Empty));
+            }
+            catch (Exception e)
+            {
+                // A locked file is rolled by a later call.
+                WriteOnceToEventLog(e);
+                return;
+            }
 
             GetDirectoryInfo(fQFileName, out numberOfFiles, out oldestFile);
 

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using Solmetix.Logger;
 using Xunit;
 
@@ -19,7 +20,7 @@ namespace Solmetix.Tests
         {
             Log.LogFatal("fatal line", new InvalidOperationException("fatal cause"), typeof(LoggerTests));
             Log.LogError("error line", typeof(LoggerTests));
-            Log.LogWarn("warn line", typeof(LoggerTests));
+            Log.LogWarn("warn line {braces}", typeof(LoggerTests));
             Log.LogInfo((object)"info line", typeof(LoggerTests));
             Log.LogDebug("debug line", typeof(LoggerTests));
             return Log.FullyQualifiedLogFileName;
@@ -58,7 +59,7 @@ namespace Solmetix.Tests
                 string[] lines = File.ReadAllLines(Path.Combine(directory, "app.log"));
                 Assert.Contains(lines, l => l.Contains("[FATAL] Solmetix.Tests.LoggerTests fatal line fatal cause"));
                 Assert.Contains(lines, l => l.Contains("[ERROR] Solmetix.Tests.LoggerTests error line"));
-                Assert.Contains(lines, l => l.Contains("[WARN] Solmetix.Tests.LoggerTests warn line"));
+                Assert.Contains(lines, l => l.Contains("[WARN] Solmetix.Tests.LoggerTests warn line {braces}"));
                 Assert.Contains(lines, l => l.Contains("[INFO] Solmetix.Tests.LoggerTests info line"));
                 Assert.Contains(lines, l => l.Contains("[DEBUG] Solmetix.Tests.LoggerTests debug line"));
             }
@@ -119,19 +120,40 @@ namespace Solmetix.Tests
                 Func<string> logToConsole = () =>
                 {
                     StringWriter output = new StringWriter();
+                    StringWriter own = new StringWriter();
                     Console.SetOut(output);
+                    Trace.Listeners.Add(new TextWriterTraceListener(own));
                     Log.LogError("to the console", typeof(LoggerTests));
                     Log.LogInfo("info to the console");
-                    return output + "|" + Log.FullyQualifiedLogFileName;
+                    Trace.TraceInformation("own trace");
+                    return output + "|" + own + "|" + Log.FullyQualifiedLogFileName;
                 };
 
-                string console = LogDomain.Run(folder, new Dictionary<string, string> { { "LogTraceListener", "console" } }, "Info", logToConsole);
-                string none = LogDomain.Run(folder, new Dictionary<string, string> { { "LogTraceListener", "None" } }, "Info", logToConsole);
+                string[] console = LogDomain.Run(folder, new Dictionary<string, string> { { "LogTraceListener", "console" } }, "Info", logToConsole).Split('|');
+                string[] none = LogDomain.Run(folder, new Dictionary<string, string> { { "LogTraceListener", "None" } }, "Info", logToConsole).Split('|');
 
-                Assert.Contains("[ERROR] Solmetix.Tests.LoggerTests to the console", console);
-                Assert.Contains("[INFO] info to the console", console);
-                Assert.EndsWith("|", console);
-                Assert.Equal("|", none);
+                Assert.Contains("[ERROR] Solmetix.Tests.LoggerTests to the console", console[0]);
+                Assert.Contains("[INFO] info to the console", console[0]);
+                Assert.DoesNotContain("own trace", console[0]);
+                Assert.Single(Regex.Matches(console[1], "own trace"));
+                Assert.DoesNotContain("to the console", console[1]);
+                Assert.Equal("", console[2]);
+                Assert.Equal(new[] { "", console[1], "" }, none);
+            }
+        }
+
+        [Fact]
+        public void ThreadsLoggingAtOnceLoseNoLine()
+        {
+            using (TempFolder folder = new TempFolder())
+            {
+                string log = LogDomain.Run(folder, new Dictionary<string, string> { { "LogFileDirectory", folder.Path } }, "Info", () =>
+                {
+                    Parallel.For(0, 400, i => Log.LogInfo((object)("line " + i), typeof(LoggerTests)));
+                    return File.ReadAllText(Log.FullyQualifiedLogFileName);
+                });
+
+                Assert.Equal(400, Regex.Matches(log, @"\[INFO\] Solmetix\.Tests\.LoggerTests line \d+").Count);
             }
         }
 
@@ -163,50 +185,37 @@ namespace Solmetix.Tests
         }
 
         [Fact]
-        public void FormattedInfoGoesToTheConsoleAndTheEventLog()
+        public void FormattedInfoGoesThroughTheSwitchToTheConfiguredSink()
         {
-            WithEventLog(folder =>
+            using (TempFolder folder = new TempFolder())
             {
-                string console = LogDomain.Run(folder, new Dictionary<string, string> { { "EventLogName", "Formatted" }, { "EventSourceName", "Cards" }, { "LogFileDirectory", folder.Path } }, "Error", () =>
+                string result = LogDomain.Run(folder, new Dictionary<string, string> { { "LogFileDirectory", folder.Path } }, "Info", () =>
                 {
                     StringWriter output = new StringWriter();
                     Console.SetOut(output);
                     Log.LogInfo("{0} of {1} cards read", 3, 4);
-                    return output.ToString();
+                    return output + "|" + File.ReadAllText(Log.FullyQualifiedLogFileName);
                 });
 
-                Assert.Equal("Information - Formatted|Cards: 3 of 4 cards read" + Environment.NewLine + Environment.NewLine, console);
-                EventLogEntry entry = Assert.Single(Entries("Formatted"));
-                Assert.Equal("Cards", entry.Source);
-                Assert.Equal(EventLogEntryType.Information, entry.EntryType);
-                Assert.Equal("3 of 4 cards read", entry.Message);
-            });
+                Assert.StartsWith("|", result);
+                Assert.Contains("[INFO] 3 of 4 cards read", result);
+            }
         }
 
         [Fact]
-        public void ADirectoryThatCannotBeCreatedIsReportedOnceAndWritesFail()
+        public void ADirectoryThatCannotBeCreatedIsReportedOnceAndWritesFailQuietly()
         {
             WithEventLog(folder =>
             {
                 File.WriteAllText(folder.Combine("file"), "");
                 string result = LogDomain.Run(folder, new Dictionary<string, string> { { "LogFileDirectory", folder.Combine("file/logs") } }, "Error", () =>
                 {
-                    string thrown = "";
-                    for (int i = 0; i < 2; i++)
-                    {
-                        try
-                        {
-                            Log.LogError("not written", typeof(LoggerTests));
-                        }
-                        catch (FileNotFoundException e)
-                        {
-                            thrown += e.GetType().Name + ";";
-                        }
-                    }
-                    return thrown;
+                    Log.LogError("not written", typeof(LoggerTests));
+                    Log.LogError("not written either", typeof(LoggerTests));
+                    return "returned";
                 });
 
-                Assert.Equal("FileNotFoundException;FileNotFoundException;", result);
+                Assert.Equal("returned", result);
                 Assert.False(File.Exists(folder.Combine("file/logs/SolmetixLog.txt")));
                 EventLogEntry entry = Assert.Single(Entries("Application"));
                 Assert.Equal(Process.GetCurrentProcess().ProcessName, entry.Source);

@@ -136,28 +136,5 @@ namespace Solmetix.Tests
             string line = Array.Find(File.ReadAllLines(Log.FullyQualifiedLogFileName), l => l.Contains(message));
             Assert.Contains("[ERROR] Solmetix.Tests.MediaControllerTests " + message + " inner failure", line);
         }
-
-        [Fact]
-        public void StandardLoggerSwallowsAFailureOfTheLog()
-        {
-            using (TempFolder folder = new TempFolder())
-            {
-                File.WriteAllText(folder.Combine("file"), "");
-                string result = LogDomain.Run(folder, new Dictionary<string, string> { { "LogFileDirectory", folder.Combine("file/sub") } }, "Error", () =>
-                {
-                    StandardLogger.GetInstance().LogError("swallowed", null, typeof(MediaControllerTests));
-                    try
-                    {
-                        Log.LogError("thrown", null, typeof(MediaControllerTests));
-                        return "Log.LogError did not throw";
-                    }
-                    catch (FileNotFoundException)
-                    {
-                        return "ok";
-                    }
-                });
-                Assert.Equal("ok", result);
-            }
-        }
     }
 }
