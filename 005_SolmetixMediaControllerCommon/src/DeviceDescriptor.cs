@@ -16,15 +16,15 @@ namespace Solmetix.MediaController.Common
 
         public override int GetHashCode()
         {
-            // Name must be set before hashing or comparing; a null Name throws
-            // NullReferenceException.
+            // Name must be set before hashing; a null Name throws NullReferenceException.
             var hash = Name.GetHashCode();
             return hash;
         }
 
         public override bool Equals(object obj)
         {
-            return (GetHashCode() == obj.GetHashCode());
+            DeviceDescriptor other = obj as DeviceDescriptor;
+            return other != null && Name == other.Name;
         }
         public override string ToString()
         {
@@ -33,7 +33,7 @@ namespace Solmetix.MediaController.Common
 
         public bool Equals(DeviceDescriptor x, DeviceDescriptor y)
         {
-            return x.GetHashCode() == y.GetHashCode();
+            return object.Equals(x, y);
         }
 
         public int GetHashCode(DeviceDescriptor obj)

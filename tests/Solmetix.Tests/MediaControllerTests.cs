@@ -66,6 +66,8 @@ namespace Solmetix.Tests
 
             Assert.True(flash.Equals(sameName));
             Assert.False(flash.Equals(other));
+            Assert.False(flash.Equals("E:\\".GetHashCode()));
+            Assert.False(flash.Equals(null));
             Assert.True(flash.Equals(flash, sameName));
             Assert.False(flash.Equals(flash, other));
             Assert.Equal("E:\\".GetHashCode(), flash.GetHashCode(sameName));
