@@ -55,9 +55,10 @@ namespace DataCardServer
             // once Stop closes the socket and the resulting exception ends the pass.
             while (running)
             {
+                Socket s = null;
                 try
                 {
-                    Socket s=sock.Accept();
+                    s=sock.Accept();
                     int received = s.Receive(data);
                     
                     // Default reply; replaced by the policy file's bytes only when the request
@@ -71,8 +72,7 @@ namespace DataCardServer
                         Log.LogInfo("Got request for client access policy");
                         string path = Path.Combine(Application.StartupPath, "clientaccesspolicy.xml");
                         // Read on every request, so edits to the file apply without a restart; a
-                        // missing file throws an exception that the SocketException handler does
-                        // not catch.
+                        // missing or unreadable file is logged below and the client gets no reply.
                         response = System.IO.File.ReadAllBytes(path);
                     }
 
@@ -89,6 +89,17 @@ namespace DataCardServer
                     {
                         Log.LogError(string.Format("ClientAccessPolicyServer: {0}", socketException.SocketErrorCode), socketException.GetType());
                     }
+                }
+                catch (Exception fileException) when (fileException is IOException || fileException is UnauthorizedAccessException)
+                {
+                    Log.LogError(string.Format("ClientAccessPolicyServer: {0}", fileException.Message), fileException.GetType());
+                }
+                finally
+                {
+                    // Closes the client's socket on the error paths too; Close after Close does
+                    // nothing.
+                    if (s != null)
+                        s.Close();
                 }
             }
         }

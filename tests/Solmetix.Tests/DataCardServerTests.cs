@@ -144,18 +144,18 @@ namespace Solmetix.Tests
         }
 
         [Fact]
-        public void AMissingPolicyFileEndsTheWorkerWithItsErrorLogged()
+        public void AMissingPolicyFileIsLoggedAndLaterClientsAreStillServed()
         {
             using (TempFolder folder = new TempFolder())
             {
                 int port = FreePort();
                 using (Server server = new Server(folder, port, false))
                 {
-                    using (Send(port, "<policy-file-request/>"))
-                    {
-                        server.WaitForLog("ClientAccessPolicyServer WorkerCompleted error:");
-                        Assert.Contains("clientaccesspolicy.xml", server.WaitForLog("FileNotFoundException"));
-                    }
+                    Assert.Empty(Ask(port, "<policy-file-request/>"));
+                    Assert.Contains("clientaccesspolicy.xml", server.WaitForLog("[ERROR] System.IO.FileNotFoundException ClientAccessPolicyServer: "));
+
+                    File.WriteAllText(folder.Combine("clientaccesspolicy.xml"), "<access-policy/>");
+                    Assert.Equal("<access-policy/>", Encoding.ASCII.GetString(Ask(port, "<policy-file-request/>")));
                 }
             }
         }
