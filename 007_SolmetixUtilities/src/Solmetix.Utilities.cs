@@ -90,14 +90,15 @@ namespace Solmetix.Utilities
 
         private static T GetOrCreateInstance(HttpSessionState session)
         {
-            T instance = (T)session[INSTANCE_SESSION_KEY];
+            // Read as object, since a missing entry is null and cannot be cast to a value type.
+            object instance = session[INSTANCE_SESSION_KEY];
             if (instance == null)
             {
                 lock (_lock)
                 {
                     // Read again under the lock, since another request in the same session may
                     // have stored an instance between the first read and taking the lock.
-                    instance = (T)session[INSTANCE_SESSION_KEY];
+                    instance = session[INSTANCE_SESSION_KEY];
                     if (instance == null)
                     {
                         // For reference types a new T is created; for value types the default
@@ -108,7 +109,7 @@ namespace Solmetix.Utilities
                     }
                 }
             }
-            return instance;
+            return (T)instance;
         }
     }
 

@@ -94,6 +94,7 @@ namespace Solmetix.Tests
             HttpContext.Current = NewContext("first");
             Basket first = SessionSingleton<Basket>.Instance;
             Assert.Same(first, SessionSingleton<Basket>.Instance);
+            Assert.Equal(0, SessionSingleton<int>.Instance);
 
             HttpContext.Current = NewContext("second");
             Basket second;
