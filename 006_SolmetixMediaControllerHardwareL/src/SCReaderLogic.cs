@@ -114,13 +114,12 @@ namespace Solmetix.MediaController.HardwareLogic
                         else if (scConn.Type == ReaderType.READER_TYPE_SPRINGER_MICROSD)
                         {
                             if (is64Bit)
-                                scardRetCode = WinSCard.SCardControl(scConn.Handle, 0x31001C, rCmd, 4, readBuffer, numBytesToRead, out rBufferSize);
+                                scardRetCode = WinSCard.SCardControl(scConn.Handle, 0x31001C, rCmd, 4, readBuffer, byteCount, out rBufferSize);
                             else
-                                scardRetCode = WinSCard.SCardControl((int)scConn.Handle, 0x31001C, rCmd, 4, readBuffer, numBytesToRead, out rBufferSize);
+                                scardRetCode = WinSCard.SCardControl((int)scConn.Handle, 0x31001C, rCmd, 4, readBuffer, byteCount, out rBufferSize);
 
-                            // A failed control call stops the loop, but the chunk is still copied
-                            // and counted below. The length check after the loop only catches a
-                            // shortfall if chunks are left unread.
+                            // A failed control call stops the loop. The check below leaves its
+                            // chunk uncounted, so the length check after the loop fails the read.
                             if (scardRetCode != ErrorCode.SCARD_S_SUCCESS)
                             {
                                 // Stop reading once the reader reports an error.
@@ -131,6 +130,11 @@ namespace Solmetix.MediaController.HardwareLogic
                         {
                             throw new Exception("Invalid reader type: " + scConn.Type);
                         }
+
+                        // A failed or short chunk ends the read uncopied, so the length check
+                        // below fails it.
+                        if (scardRetCode != ErrorCode.SCARD_S_SUCCESS || rBufferSize < byteCount)
+                            break;
 
                         Array.ConstrainedCopy(readBuffer, 0, data, (int)offset, byteCount);
                         numBytesToRead -= byteCount;
@@ -188,8 +192,6 @@ namespace Solmetix.MediaController.HardwareLogic
                     if (scardRetCode != ErrorCode.SCARD_S_SUCCESS)
                         return false;          
 
-                    rBufferSize = 10;
-
                     WinSCard.SCARD_IO_REQUEST ci = new WinSCard.SCARD_IO_REQUEST()
                     {
                         dwProtocol = ProtocolCode.CIO_CARD,
@@ -207,6 +209,8 @@ namespace Solmetix.MediaController.HardwareLogic
                     {
 
                         wBuffer = new byte[68];
+                        // Set for each chunk, since a response shrinks it.
+                        rBufferSize = 10;
                         byte byteCount;
                         // Writes go in chunks of at most 64 bytes. The 68-byte buffer holds a
                         // 4-byte header plus 64 data bytes. For example, 150 bytes are written as
@@ -243,6 +247,10 @@ namespace Solmetix.MediaController.HardwareLogic
                             throw new Exception("Invalid reader type: " + scConn.Type);
                         }
 
+                        // A failed chunk stops the write, so the result below reports it.
+                        if (scardRetCode != ErrorCode.SCARD_S_SUCCESS)
+                            break;
+
                         numBytesToWrite -= byteCount;
                         startAddress += byteCount;
                         offset += byteCount;
@@ -268,8 +276,7 @@ namespace Solmetix.MediaController.HardwareLogic
                     }
                 }
 
-                // The result reflects only the last chunk's return code. A transmit failure on an
-                // earlier chunk does not stop the loop.
+                // The first failed chunk ends the loop, so any failure gives false.
                 return (scardRetCode == ErrorCode.SCARD_S_SUCCESS);
             }
         }
@@ -450,7 +457,7 @@ namespace Solmetix.MediaController.HardwareLogic
 
                 ulong context = 0;
                 // One context is cached per reader name and reused on later connects. Only Dispose
-                // releases them.
+                // releases them; one that the smart card service dropped is forgotten below.
                 if (contextList.ContainsKey(readerName))
                 {
                     context = contextList[readerName];
@@ -471,7 +478,13 @@ namespace Solmetix.MediaController.HardwareLogic
                     cardHandle = tmpHandle;
                 }
                 if (scardRetCode != ErrorCode.SCARD_S_SUCCESS)
+                {
+                    //0x80100003 or 0x8010001E: the context died with the service, so the next
+                    //connect establishes a new one.
+                    if ((int)scardRetCode == (int)-2146435069 || (int)scardRetCode == (int)-2146435042)
+                        contextList.Remove(readerName);
                     return scardRetCode;
+                }
 
                 connection = new SCConnection();
                 connection.Protocol = activeProtocol;
@@ -617,10 +630,15 @@ namespace Solmetix.MediaController.HardwareLogic
 
             // The first call asks only for the buffer length. The second fills a buffer of that
             // size.
+            ErrorCode scardRetCode;
             if (is64Bit)
-                WinSCard.SCardListReaders(hContext, null, null, ref readerLen);
+                scardRetCode = WinSCard.SCardListReaders(hContext, null, null, ref readerLen);
             else
-                WinSCard.SCardListReaders((uint)hContext, null, null, ref readerLen);
+                scardRetCode = WinSCard.SCardListReaders((uint)hContext, null, null, ref readerLen);
+
+            // As in Connect, a context that died with the service is replaced on the next call.
+            if ((int)scardRetCode == (int)-2146435069 || (int)scardRetCode == (int)-2146435042)
+                contextList.Remove(NO_READER_SPECIFIED);
 
             byte[] byteReader = new byte[readerLen];
 

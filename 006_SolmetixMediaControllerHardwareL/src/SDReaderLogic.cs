@@ -496,15 +496,16 @@ namespace Solmetix.MediaController.HardwareLogic
                 // Windows matches short 8.3 names too, so "*.txt" also returns e.g. "a.txtx". The
                 // filter below keeps only names that really end with the extension.
                 string[] fileEntries = Directory.GetFiles(path, searchPattern, SearchOption.AllDirectories);
-                // Matches three-character extension patterns such as "*.jpg". The extension is
-                // then ".jpg", found with Substring(1), and is compared case-sensitively.
+                // Matches three-character extension patterns such as "*.jpg" or "IMG*.jpg". The
+                // extension is then ".jpg", taken from the last "*.", and is compared without
+                // regard to case, as Windows matches it.
                 if (System.Text.RegularExpressions.Regex.IsMatch(searchPattern, @"\*\.\w{3}"))
                 {
-                    string extension = searchPattern.Substring(1);
+                    string extension = searchPattern.Substring(searchPattern.LastIndexOf("*.") + 1);
 
                     foreach(string fileName in fileEntries)
                     {
-                        if (fileName.EndsWith(extension))
+                        if (fileName.EndsWith(extension, StringComparison.OrdinalIgnoreCase))
                         {
                             fileNames.Add(fileName);
                         }

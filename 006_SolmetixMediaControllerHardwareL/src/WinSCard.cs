@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.InteropServices;
 using System.Runtime.ConstrainedExecution;
+using System.Text;
 using Solmetix.MediaController.Common;
 
 namespace Solmetix.MediaController.HardwareLogic
@@ -284,7 +285,7 @@ namespace Solmetix.MediaController.HardwareLogic
         [DllImport("WINSCARD.DLL", CharSet = CharSet.Auto), ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
         internal static extern ErrorCode SCardStatus(
                     [In] int card,
-                    [MarshalAs(UnmanagedType.LPTStr)] string szReader,
+                    [MarshalAs(UnmanagedType.LPTStr)] StringBuilder szReader,
                     ref uint pcchReaderLen,
                     out StatusCode pdwState,
                     out uint pdwProtocol,
@@ -308,7 +309,7 @@ namespace Solmetix.MediaController.HardwareLogic
         /// <param name="pcbAtrLen"></param>
         /// <returns></returns>
         [DllImport("WINSCARD.DLL", CharSet = CharSet.Auto), ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-        internal static extern ErrorCode SCardStatus([In] long card, [MarshalAs(UnmanagedType.LPTStr)] string szReader, ref uint pcchReaderLen, out StatusCode pdwState, out uint pdwProtocol, [Out] byte[] pbAtr, ref uint pcbAtrLen);
+        internal static extern ErrorCode SCardStatus([In] long card, [MarshalAs(UnmanagedType.LPTStr)] StringBuilder szReader, ref uint pcchReaderLen, out StatusCode pdwState, out uint pdwProtocol, [Out] byte[] pbAtr, ref uint pcbAtrLen);
         #endregion
 
         #region Disconnect

@@ -97,9 +97,11 @@ namespace Solmetix.Tests
             File.WriteAllText(Path.Combine(card.Path, "a.txt"), "a");
             File.WriteAllText(Path.Combine(card.Path, "b.txtx"), "b");
             File.WriteAllText(Path.Combine(card.Path, "LOG1", "c.txt"), "c");
+            File.WriteAllText(Path.Combine(card.Path, "LOG1", "LOG2.txt"), "d");
 
             Assert.Equal(new[] { "a.txt", "b.txtx" }, Names(communicator.ListFiles(device, device.Name)));
-            Assert.Equal(new[] { "a.txt", "c.txt" }, Names(communicator.ListFiles(device, device.Name, "*.txt")));
+            Assert.Equal(new[] { "a.txt", "c.txt", "LOG2.txt" }, Names(communicator.ListFiles(device, device.Name, "*.txt")));
+            Assert.Equal(new[] { "LOG2.txt" }, Names(communicator.ListFiles(device, device.Name, "LOG*.txt")));
             Assert.Equal(new[] { "LOG1", "other" }, Names(communicator.ListDirectories(device, device.Name)));
             Assert.Equal(new[] { "LOG1" }, Names(communicator.ListDirectories(device, device.Name, "LOG*")));
         }

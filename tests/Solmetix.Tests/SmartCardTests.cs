@@ -73,6 +73,17 @@ namespace Solmetix.Tests
             Assert.Equal(data.Skip(190).Take(30), communicator.ReadBytes(device, 30, 0x123 + 190));
         }
 
+        [Theory]
+        [InlineData("EZ Reader 0", "ez.card")]
+        [InlineData("Springer Reader 1", "springer.card")]
+        public void ACardThatFailsToReadGivesAnErrorAndNoData(string reader, string cardFile)
+        {
+            File.Delete(cards.Combine(cardFile));
+            Directory.CreateDirectory(cards.Combine(cardFile));
+
+            Assert.StartsWith("ReadNBytes error: ", Assert.Throws<System.Exception>(() => communicator.ReadBytes(Reader(reader), 16, 0)).Message);
+        }
+
         [Fact]
         public void MediaStatusTellsWhetherACardIsIn()
         {
@@ -95,6 +106,22 @@ namespace Solmetix.Tests
             Assert.All(released, context => Assert.NotEqual(0, SCardReleaseContext(context)));
             Assert.Equal(new byte[4], communicator.ReadBytes(Reader("EZ Reader 0"), 4, 0));
             Assert.DoesNotContain(contexts.Values, released.Contains);
+        }
+
+        [Fact]
+        public void ContextsThatTheServiceDroppedAreEstablishedAnewOnTheNextCall()
+        {
+            Assert.NotNull(communicator.ReadBytes(Reader("EZ Reader 0"), 4, 0));
+            Assert.NotEmpty(communicator.GetConnectedDevices());
+            Dictionary<string, ulong> contexts = (Dictionary<string, ulong>)typeof(SCReaderLogic)
+                .GetField("contextList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Assert.All(contexts.Values, context => Assert.Equal(0, SCardReleaseContext(context)));
+
+            Assert.Null(communicator.ReadBytes(Reader("EZ Reader 0"), 4, 0));
+            Assert.Empty(communicator.GetConnectedDevices());
+
+            Assert.Equal(new byte[4], communicator.ReadBytes(Reader("EZ Reader 0"), 4, 0));
+            Assert.Equal(3, communicator.GetConnectedDevices().Count);
         }
 
         [Fact]
