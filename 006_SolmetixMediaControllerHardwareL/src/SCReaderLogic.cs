@@ -479,9 +479,8 @@ namespace Solmetix.MediaController.HardwareLogic
                 }
                 if (scardRetCode != ErrorCode.SCARD_S_SUCCESS)
                 {
-                    //0x80100003 or 0x8010001E: the context died with the service, so the next
-                    //connect establishes a new one.
-                    if ((int)scardRetCode == (int)-2146435069 || (int)scardRetCode == (int)-2146435042)
+                    // The next connect then establishes a new context.
+                    if (IsContextDropped(scardRetCode))
                         contextList.Remove(readerName);
                     return scardRetCode;
                 }
@@ -511,6 +510,15 @@ namespace Solmetix.MediaController.HardwareLogic
                 //0x8010001F
                 return (ErrorCode)(-2146435041);
             }
+        }
+
+        /// <summary>
+        /// True for the codes a cached context gives once the smart card service has dropped it.
+        /// </summary>
+        private static bool IsContextDropped(ErrorCode scardRetCode)
+        {
+            //0x80100003 or 0x8010001E
+            return (int)scardRetCode == (int)-2146435069 || (int)scardRetCode == (int)-2146435042;
         }
 
         private ErrorCode Disconnect(SCConnection connection, FinishCode disposition)
@@ -636,8 +644,8 @@ namespace Solmetix.MediaController.HardwareLogic
             else
                 scardRetCode = WinSCard.SCardListReaders((uint)hContext, null, null, ref readerLen);
 
-            // As in Connect, a context that died with the service is replaced on the next call.
-            if ((int)scardRetCode == (int)-2146435069 || (int)scardRetCode == (int)-2146435042)
+            // As in Connect, the next call then establishes a new context.
+            if (IsContextDropped(scardRetCode))
                 contextList.Remove(NO_READER_SPECIFIED);
 
             byte[] byteReader = new byte[readerLen];
